@@ -42,6 +42,8 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// Positive speed, so the bullet moves right at 0.45 of runSpeed, about 3.96 units per
 		// second.
 		normalizedHorizontalSpeed = 0.45f;
+
+		StartCoroutine (EncryptManager.getInstance ().decode ("fSsgOBouQBk7KQYOTDo="));
 	}
 
 	void start ()

@@ -1,0 +1,7 @@
+public enum TypeEnemy
+{
+	Enemy,
+	Enemy2,
+	Enemy3,
+	Enemy4
+}

@@ -1,0 +1,5 @@
+public enum TypeMatCong
+{
+	Ngang,
+	Doc
+}

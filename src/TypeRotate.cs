@@ -1,0 +1,5 @@
+public enum TypeRotate
+{
+	Rotate_Left,
+	Rotate_Right
+}

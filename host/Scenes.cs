@@ -130,7 +130,7 @@ public static class Scenes
 		player.shieldObj.AddComponent<ShieldRotate> ();
 		player.shieldObj.SetActive (false);
 		player.bullet_Obj = Prefab (prefabs);
-		Mover (player.bullet_Obj, 0.16f, 0.16f, Mask (Ground, Brick)).GetComponent<BoxCollider2D> ().isTrigger = true;
+		Mover (player.bullet_Obj, 0.08f, 0.08f, Mask (Ground, Brick)).GetComponent<BoxCollider2D> ().isTrigger = true;
 		var bullet = player.bullet_Obj.AddComponent<BulletPlayer_Controller> ();
 		bullet.bulletMask = Mask (EnemyBody, Plant);
 		bullet.bulletDoiHuong = Mask (Wall);

@@ -16,7 +16,7 @@ public class CombatTest
 	public void ShooterFiresBouncingBulletsThatKillOrStop ()
 	{
 		Open (MainLevel);
-		var enemy = Enemy (Main.level1, TypeEnemy.Enemy, 0.5f, -1.3f);
+		var enemy = Enemy (Main.level1, TypeEnemy.Enemy, 3.5f, -1.3f);
 		GameContex.isShooting = true;
 		Engine.Frames (2);
 		var bullet = Shoot ();

@@ -122,11 +122,14 @@ namespace UnityEngine
 				try {
 					method.Invoke (c, args);
 				} catch (TargetInvocationException e) {
-					Debug.LogError (c.GetType ().Name + ": " + e.InnerException);
+					LogException (c, e.InnerException);
 				}
 				return;
 			}
 		}
+
+		static void LogException (Component script, Exception e) =>
+			Debug.LogError (script.GetType ().Name + ": " + e.GetType ().Name + ": " + e.Message + " " + e.StackTrace?.Split ('\n') [0].Trim ());
 
 		internal static Coroutine Run (MonoBehaviour owner, string name, IEnumerator routine)
 		{
@@ -143,7 +146,7 @@ namespace UnityEngine
 				if (!r.body.MoveNext ())
 					return false;
 			} catch (Exception e) {
-				Debug.LogError (r.owner.GetType ().Name + ": " + e);
+				LogException (r.owner, e);
 				return false;
 			}
 			r.frame = frame + 1;
@@ -156,11 +159,12 @@ namespace UnityEngine
 			if (obj is GameObject go) {
 				foreach (var child in go.transform.children.ToList ())
 					DestroyNow (child.gameObject);
-				foreach (var c in go.components)
-					c.destroyed = true;
 				go.transform.parent = null;
+				foreach (var c in go.components) {
+					components.Remove (c);
+					c.destroyed = true;
+				}
 				objects.Remove (go);
-				components.RemoveAll (c => c.gameObject == go);
 			} else {
 				var c = (Component)obj;
 				c.gameObject.components.Remove (c);

@@ -108,9 +108,20 @@ namespace UnityEngine
 			Engine.objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy);
 	}
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException (string message) : base (message) { }
+	}
+
 	public class Component : Object
 	{
-		public GameObject gameObject { get; internal set; }
+		GameObject owner;
+
+		/// <summary>As in Unity, a destroyed component no longer reaches its object.</summary>
+		public GameObject gameObject {
+			get => destroyed ? throw new MissingReferenceException ("The " + GetType ().Name + " has been destroyed.") : owner;
+			internal set => owner = value;
+		}
 		public Transform transform => gameObject.transform;
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public bool CompareTag (string value) => gameObject.CompareTag (value);

@@ -41,7 +41,7 @@ public class CombatTest
 		Assert.True (lost != null);
 		Engine.Frames (195);
 		Assert.True (lost == null);
-		Thing (Main.level1, -2.6f, -1.3f, Scenes.Wall).AddComponent<BoxCollider2D> ().size = new Vector2 (0.1f, 1);
+		Wall (Main.level1, -2.6f, -1.3f, 1);
 		var walled = Shoot ();
 		Engine.Frames (30);
 		Assert.True (walled == null);

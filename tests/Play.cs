@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -92,17 +93,40 @@ static class Play
 	}
 
 	/// <summary>A brick: a solid box and a tagged trigger box reaching a little above it.</summary>
-	public static Brick_Item_Controller Brick (GameObject parent, float x, float y, int numItem = 0, GameObject item = null)
+	public static Brick_Item_Controller Brick (GameObject parent, float x, float y, int numItem = 0, GameObject item = null, float width = 0.5f)
 	{
 		var go = Thing (parent, x, y, Scenes.Brick, "ezw6LwM=");
-		Scenes.Box (go, 0.5f, 0.5f);
-		var above = Scenes.Box (go, 0.5f, 0.6f);
+		Scenes.Box (go, width, 0.5f);
+		var above = Scenes.Box (go, width, 0.6f);
 		above.offset = new Vector2 (0, 0.05f);
 		above.isTrigger = true;
 		var brick = go.AddComponent<Brick_Item_Controller> ();
 		brick.numItem = numItem;
 		brick.item_Obj = item;
 		return brick;
+	}
+
+	/// <summary>An item as it leaves a brick: a trigger box that a CharacterController2D moves.</summary>
+	public static T Item<T> (GameObject parent, float x, float y, string tag) where T : MonoBehaviour
+	{
+		var go = Thing (parent, x, y, 0, tag);
+		Scenes.Mover (go, 0.3f, 0.3f, Scenes.Mask (Scenes.Ground, Scenes.Brick)).GetComponent<BoxCollider2D> ().isTrigger = true;
+		return go.AddComponent<T> ();
+	}
+
+	/// <summary>An inactive holder: what is put under it is a prefab.</summary>
+	public static GameObject Holder ()
+	{
+		var go = new GameObject ();
+		go.SetActive (false);
+		return go;
+	}
+
+	public static GameObject Wall (GameObject parent, float x, float y, float height)
+	{
+		var go = Thing (parent, x, y, Scenes.Wall);
+		Scenes.Box (go, 0.1f, height);
+		return go;
 	}
 
 	/// <summary>Floor under the level: the plain ground the tests stand things on.</summary>
@@ -112,4 +136,8 @@ static class Play
 		Scenes.Box (go, width, 0.5f);
 		return go;
 	}
+
+	/// <summary>The component of that type on one of the parent's children.</summary>
+	public static T GetComponentInChild<T> (this GameObject parent) where T : Component =>
+		Enumerable.Range (0, parent.transform.childCount).Select (i => parent.transform.GetChild (i).GetComponent<T> ()).First (c => c != null);
 }

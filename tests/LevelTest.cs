@@ -81,4 +81,61 @@ public class LevelTest
 		Assert.Equal (-1.35f + 0.338f, flower.transform.position.y, 2);
 		Assert.True (mushroom.transform.position.x > 1.1f && mushroom.normalizedHorizontalSpeed < 0);
 	}
+
+	[Fact]
+	public void FlagWinsTheLevelAndThePopupLeadsOn ()
+	{
+		Open (MainLevel);
+		var flag = Thing (Main.level1, 3, 0);
+		flag.name = D ("dS8QIyQkTys/") + 1;
+		flag.AddComponent<CotCoControler> ();
+		Trigger (Main.level1, -2, -1.3f, "eiEnDwc=");
+		Engine.Frames (20);
+		Assert.True (flag.transform.localPosition.y < -0.1f);
+		Assert.True (Main.isStopClick && Sound.keoCo.isPlaying);
+		Assert.Equal (2, GameContex.nextLevel);
+		Assert.False (Main.popupWin.activeSelf);
+		Engine.Frames (80);
+		Assert.True (Main.popupWin.activeSelf && Main.popupWin.GetComponent<PopupWin> ().btn_Next.activeSelf);
+		Assert.False (Main.moveButton_Parent.activeSelf);
+		Main.popupWin.GetComponent<PopupWin> ().ButtonNext ();
+		Engine.Frames (2);
+		Assert.True (Main.level2.activeSelf);
+
+		GameContex.curLevel = 11;
+		GameContex.isShield = true;
+		Main.popupWin.SetActive (true);
+		Engine.Frame ();
+		var win = Main.popupWin.GetComponent<PopupWin> ();
+		Assert.False (win.btn_Next.activeSelf || GameContex.isShield);
+		Assert.True (win.lLevelMax.activeSelf);
+		win.ButtonRestart ();
+		Engine.Frames (2);
+		Assert.True (Main.level11.activeSelf);
+		GameContex.isSupperMario = true;
+		Main.popupWin.GetComponent<PopupWin> ().ButtonHome ();
+		Engine.Frame ();
+		Assert.True (InScene (ReadyLevel) && !GameContex.isSupperMario);
+	}
+
+	[Fact]
+	public void PipesTakeTheHeroToTheirLevel ()
+	{
+		foreach (var type in new[] { TypeMatCong.Ngang, TypeMatCong.Doc }) {
+			Open (MainLevel);
+			var pipe = Trigger (Main.level1, -2, -1.3f, null).AddComponent<MatCongController> ();
+			pipe.typeMatCong = type;
+			pipe.numLevelNext = 7;
+			Engine.Frames (2);
+			Main.btn_PlayerDown.onDown.Invoke ();
+			Main.btn_PlayerRight.onDown.Invoke ();
+			float x = Hero.transform.position.x, y = Hero.transform.position.y;
+			Engine.Frames (40);
+			Assert.Equal (7, GameContex.nextLevel);
+			Assert.True (Main.isStopClick);
+			Assert.True (type == TypeMatCong.Ngang ? Hero.transform.position.x > x + 0.5f : Hero.transform.position.y < y - 0.5f);
+			Engine.Frames (60);
+			Assert.True (Main.popupWin.activeSelf);
+		}
+	}
 }

@@ -22,7 +22,7 @@ public static class Program
 			int frames = words.Length > 1 && int.TryParse (words [words.Length - 1], out int n) ? n : 1;
 			try {
 				Run (words, frames);
-			} catch (Exception e) when (e is ArgumentException || e is NullReferenceException || e is IndexOutOfRangeException || e is FormatException) {
+			} catch (Exception) {
 				Console.WriteLine ("cannot do: " + line);
 				continue;
 			}

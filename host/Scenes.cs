@@ -127,7 +127,6 @@ public static class Scenes
 		hero.AddComponent<tk2dSpriteAnimator> ();
 		var player = hero.AddComponent<PlayerController> ();
 		player.shieldObj = Child (hero.transform);
-		player.shieldObj.AddComponent<ShieldRotate> ();
 		player.shieldObj.SetActive (false);
 		player.bullet_Obj = Prefab (prefabs);
 		Mover (player.bullet_Obj, 0.08f, 0.08f, Mask (Ground, Brick)).GetComponent<BoxCollider2D> ().isTrigger = true;

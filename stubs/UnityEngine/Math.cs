@@ -52,8 +52,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random ();
-		/// <summary>An int from min to max - 1, as Unity's int overload.</summary>
-		public static int Range (int min, int max) => random.Next (min, max);
+		/// <summary>An int from min to max - 1, as Unity's int overload: min when they are equal, and
+		/// the two swapped when min is the greater.</summary>
+		public static int Range (int min, int max) => min <= max ? random.Next (min, max) : random.Next (max + 1, min + 1);
 	}
 
 	public struct LayerMask

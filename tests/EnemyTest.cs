@@ -48,7 +48,7 @@ public class EnemyTest
 		Engine.Frames (70);
 		Assert.True (far.transform.position.x < 7);
 		Assert.True (bullet == null);
-		Assert.True (behind.enemyDie && !far.enemyDie);
+		Assert.True (behind.enemyDie && faller.enemyDie && !far.enemyDie);
 	}
 
 	[Fact]

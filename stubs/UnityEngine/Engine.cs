@@ -30,10 +30,11 @@ namespace UnityEngine
 
 		public static void AddLevel (string name, Action build) => levels [name] = build;
 
-		public static void AddResource (string path, Object asset)
+		/// <summary>Registers a prefab for Resources.Load; its holder is kept across scene loads.</summary>
+		public static void AddResource (string path, GameObject asset)
 		{
 			resources [path] = asset;
-			Object.DontDestroyOnLoad (((asset as GameObject) ?? ((Component)asset).gameObject).transform.Root ().gameObject);
+			Object.DontDestroyOnLoad (asset.transform.Root ().gameObject);
 		}
 
 		public static void KeyDown (KeyCode key)
@@ -71,7 +72,8 @@ namespace UnityEngine
 				Send (b, "Start");
 			}
 			foreach (var b in Behaviours (true))
-				Send (b, "Update");
+				if (b.enabled && b.gameObject.activeInHierarchy)
+					Send (b, "Update");
 			foreach (var r in routines.ToList ())
 				if (routines.Contains (r) && frame >= r.frame && time + 1e-5 >= r.until && !Step (r))
 					routines.Remove (r);

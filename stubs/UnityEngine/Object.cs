@@ -26,7 +26,7 @@ namespace UnityEngine
 		{
 			var map = new Dictionary<Object, Object> ();
 			Engine.building++;
-			GameObject copy = Clone (original as GameObject ?? ((Component)original).gameObject, map);
+			GameObject copy = Clone ((GameObject)original, map);
 			copy.name += "(Clone)";
 			foreach (var pair in map.Where (p => p.Key is Component))
 				foreach (var field in pair.Key.GetType ().GetFields ()) {
@@ -53,7 +53,7 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj) => obj.marked = true;
 
-		public static void DontDestroyOnLoad (Object obj) => ((obj as GameObject) ?? ((Component)obj).gameObject).keep = true;
+		public static void DontDestroyOnLoad (Object obj) => ((GameObject)obj).keep = true;
 
 		public static T FindObjectOfType<T> () where T : Object =>
 			Engine.components.OfType<T> ().FirstOrDefault (c => (c as Component).gameObject.activeInHierarchy);

@@ -40,6 +40,7 @@ public class HomeTest
 		buttons.ButtonPlay ();
 		Engine.Frame ();
 		Assert.True (InScene (ReadyLevel));
+		Assert.True (Sound.soundBG.isPlaying);
 	}
 
 	[Fact]

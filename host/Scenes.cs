@@ -35,9 +35,9 @@ public static class Scenes
 	public static void BuildHome ()
 	{
 		new GameObject ().AddComponent<ShowAdmob> ();
-		new GameObject ().AddComponent<HomeScene> ().popupExit = Popup (Popups [0]);
+		new GameObject ().AddComponent<HomeScene> ().popupExit = Inactive (Popups [0]);
 		new GameObject ().AddComponent<HomeButton> ();
-		var setting = Popup (Popups [1]).AddComponent<PopupSetting> ();
+		var setting = Inactive (Popups [1]).AddComponent<PopupSetting> ();
 		setting.btn_sound = SpriteButton (setting.transform);
 		setting.btn_music = SpriteButton (setting.transform);
 	}
@@ -71,14 +71,14 @@ public static class Scenes
 		main.mask_DefaultMap = Mask (Ground, Brick, Wall);
 		main.layerEnemy = Mask (EnemyBody, EnemyHead);
 
-		main.popupPause = Popup (Popups [2]);
+		main.popupPause = Inactive (Popups [2]);
 		main.popupPause.AddComponent<PopupPause> ();
-		main.popupWin = Popup (Popups [3]);
+		main.popupWin = Inactive (Popups [3]);
 		var win = main.popupWin.AddComponent<PopupWin> ();
 		win.btn_Next = Child (win.transform);
 		win.lLevelMax = Child (win.transform);
 		win.lLevelMax.SetActive (false);
-		main.popupLose = Popup (Popups [4]);
+		main.popupLose = Inactive (Popups [4]);
 		main.popupLose.AddComponent<PopupLose> ();
 
 		main.moveButton_Parent = new GameObject ();
@@ -89,17 +89,17 @@ public static class Scenes
 		main.btn_PlayerShoot = Child (main.moveButton_Parent.transform).AddComponent<ETCButton> ();
 		new GameObject ().AddComponent<MainButton> ();
 		main.Ins_Obj_Parent = new GameObject ();
-		main.level1 = Popup (null);
-		main.level2 = Popup (null);
-		main.level3 = Popup (null);
-		main.level4 = Popup (null);
-		main.level5 = Popup (null);
-		main.level6 = Popup (null);
-		main.level7 = Popup (null);
-		main.level8 = Popup (null);
-		main.level9 = Popup (null);
-		main.level10 = Popup (null);
-		main.level11 = Popup (null);
+		main.level1 = Inactive ();
+		main.level2 = Inactive ();
+		main.level3 = Inactive ();
+		main.level4 = Inactive ();
+		main.level5 = Inactive ();
+		main.level6 = Inactive ();
+		main.level7 = Inactive ();
+		main.level8 = Inactive ();
+		main.level9 = Inactive ();
+		main.level10 = Inactive ();
+		main.level11 = Inactive ();
 
 		var prefabs = Holder ();
 		var text = Prefab (prefabs);
@@ -165,14 +165,15 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Popup (string name)
+	/// <summary>An object that waits, inactive, until a script or a button shows it.</summary>
+	static GameObject Inactive (string name = null)
 	{
 		var go = name == null ? new GameObject () : new GameObject (name);
 		go.SetActive (false);
 		return go;
 	}
 
-	static GameObject Holder () => Popup (null);
+	static GameObject Holder () => Inactive ();
 
 	/// <summary>Prefabs are kept under an inactive holder, so they don't run and their copies do.</summary>
 	static GameObject Prefab (GameObject holder) => Child (holder.transform);

@@ -210,7 +210,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float timeScale = 1;
-		public static float time => (float)Engine.time;
 	}
 
 	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow }

@@ -47,7 +47,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
+		public Vector2 normal;
 		public float distance;
 		public Transform transform => collider?.transform;
 		public static implicit operator bool (RaycastHit2D hit) => hit.collider != null;
@@ -71,10 +71,7 @@ namespace UnityEngine
 				    || !Clip (start.y, dy, c.Min.y, c.Max.y, ref enter, ref exit, ref normal, new Vector2 (0, dy > 0 ? -1 : 1))
 				    || enter * length >= best.distance)
 					continue;
-				best = new RaycastHit2D {
-					collider = c, normal = normal, distance = enter * length,
-					point = new Vector2 (start.x + dx * enter, start.y + dy * enter)
-				};
+				best = new RaycastHit2D { collider = c, normal = normal, distance = enter * length };
 			}
 			return best.collider == null ? new RaycastHit2D () : best;
 		}

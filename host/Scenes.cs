@@ -32,9 +32,17 @@ public static class Scenes
 		Engine.AddResource (Decode ("aiEmIgwMWCAyKw0z"), sound.gameObject);
 	}
 
+	/// <summary>The ad holder with the ad unit ids that the scenes set in the inspector.</summary>
+	static void Admob ()
+	{
+		var admob = new GameObject ().AddComponent<ShowAdmob> ();
+		admob.banerUnitId = Decode ("Wi9+LRgxFD4mLkUyTS89KEUoV2ExLQYvXDw=");
+		admob.interUnitId = Decode ("Wi9+LRgxFD4mLkUyTS89KEUoV2E6IhwkSz0nJRwoWCI=");
+	}
+
 	public static void BuildHome ()
 	{
-		new GameObject ().AddComponent<ShowAdmob> ();
+		Admob ();
 		new GameObject ().AddComponent<HomeScene> ().popupExit = Inactive (Popups [0]);
 		new GameObject ().AddComponent<HomeButton> ();
 		var setting = Inactive (Popups [1]).AddComponent<PopupSetting> ();
@@ -44,7 +52,7 @@ public static class Scenes
 
 	public static void BuildReady ()
 	{
-		new GameObject ().AddComponent<ShowAdmob> ();
+		Admob ();
 		var ready = new GameObject ().AddComponent<ReadyScene> ();
 		ready.numLifeCenter = Label ();
 		ready.numLevelCenter = Label ();
@@ -55,7 +63,7 @@ public static class Scenes
 
 	public static void BuildMain ()
 	{
-		new GameObject ().AddComponent<ShowAdmob> ();
+		Admob ();
 		var main = new GameObject ().AddComponent<MainScene> ();
 		main.cameraObj = new GameObject ().transform;
 		main.cameraObj.localPosition = new Vector3 (0, 0, -10);

@@ -163,10 +163,10 @@ public class EnemyController : MonoBehaviour
 			yield return new WaitForSeconds (3.6f);
 			postCamera_EnemyOutX = MainScene.Instance.postLeftCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x - 4.38f;
 			postCamera_EnemyOutY = MainScene.Instance.postLeftCamera.localPosition.y + MainScene.Instance.cameraObj.localPosition.y;
-			// Unlike the bullets, an enemy that leaves the view is only marked dead; Update then
-			// stops moving it, but it is not destroyed here.
+			// Like the bullets, an enemy that leaves the view is marked dead and destroyed.
 			if (postCamera_EnemyOutX >= transform.localPosition.x || postCamera_EnemyOutY >= transform.localPosition.y) {
 				enemyDie = true;
+				Destroy (gameObject);
 				yield break;
 			}
 		} 
@@ -229,6 +229,8 @@ public class EnemyController : MonoBehaviour
 			MainScene.Instance.InstanceTextScore (300, transform.position);
 			_animator.Play (EncryptManager.getInstance ().decode ("fCA2IRFyZgo6KQ=="));
 		} else if (typeEnemy == TypeEnemy.Enemy4) {
+			StopCoroutine (EncryptManager.getInstance ().decode ("fCA2IRF1ZgM8Og0USQ=="));
+			StopCoroutine (EncryptManager.getInstance ().decode ("fCA2IRF1ZgM8Og0FVjk9"));
 			MainScene.Instance.InstanceTextScore (300, transform.position);
 			_animator.Play (EncryptManager.getInstance ().decode ("fCA2IRF1Zgo6KQ=="));
 		}
@@ -359,7 +361,7 @@ public class EnemyController : MonoBehaviour
 			yield return new WaitForSeconds (0.008f);
 			transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y + posAdd, 0);
 			// MoveUp and MoveDown start each other, so Enemy4 moves up and down in a loop until
-			// Enemy4Die stops both by name.
+			// Enemy4Die or EnemyDie_TriggerHead stops both by name.
 			if (transform.localPosition.y >= posEnemy4Max) {
 				StartCoroutine (EncryptManager.getInstance ().decode ("fCA2IRF1ZgM8Og0FVjk9"));
 				yield break;
@@ -399,11 +401,11 @@ public class EnemyController : MonoBehaviour
 	{
 		while (true) {
 			yield return new WaitForSeconds (2.2f);
-			// Every 2.2 seconds it shoots, but only while inside the shooting band and after it
-			// has started running.
+			// Every 2.2 seconds it shoots, but only while inside the shooting band, after it
+			// has started running and while it is alive.
 			if (transform.localPosition.y >= posEnemyShootMin) {
 				if (transform.localPosition.y <= posEnemyShootMax) {
-					if (startRun) {
+					if (startRun && !enemyDie) {
 						StartCoroutine (EncryptManager.getInstance ().decode ("fCA2IRF1Zh07Iwc1"));
 						_animator.Play (EncryptManager.getInstance ().decode ("fCA2IRF1Zh07Iwc1"));
 

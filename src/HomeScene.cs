@@ -55,9 +55,8 @@ public class HomeScene : MonoBehaviour
 	}
 	void Update () 
 	{
-		// GetKey is true on every frame the key is held, so this block repeats each frame until
-		// the key is released.
-		if (Input.GetKey (KeyCode.Escape)) 
+		// GetKeyDown is true only on the frame the key goes down, so one press opens the popup once.
+		if (Input.GetKeyDown (KeyCode.Escape)) 
 		{
 			PriraDor.SoundManager.Pause();
 			PriraDor.SoundManager.PlayClickButton ();

@@ -141,13 +141,14 @@ public class MainScene : MonoBehaviour
 
 	void Update () 
 	{
-		// Unlike ButtonPause, this does not set isStopClick, so the check does not block it from
-		// running again while the key is held.
+		// Like ButtonPause, this sets isStopClick, so the check keeps it from running again while
+		// the key is held.
 		if (Input.GetKey (KeyCode.Escape) && !isStopClick) 
 		{
 			PriraDor.SoundManager.Pause();
 			popupPause.SetActive(true);
 			moveButton_Parent.SetActive(false);
+			isStopClick = true;
 			Time.timeScale = 0;
 		}
 	}

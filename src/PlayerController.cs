@@ -208,7 +208,7 @@ public class PlayerController : MonoBehaviour
 		void Update ()
 		{
 
-				if (!playerDie) {
+				if (!playerDie && !isTriggerMatCong) {
 						if (_controller.isGrounded)
 								_velocity.y = 0;
 						
@@ -464,7 +464,7 @@ public class PlayerController : MonoBehaviour
 								}
 						}
 						
-				} else { //Player playerDie--
+				} else if (playerDie) { //Player playerDie--
 						_animator.Play (EncryptManager.getInstance ().decode ("SSIyNQ0zZiM6IgEeXSc2"));
 						StartCoroutine (EncryptManager.getInstance ().decode ("aSIyNQ0zfSc2"));
 				}
@@ -546,7 +546,6 @@ public class PlayerController : MonoBehaviour
 		}
 		public void Btn_PlayerDownUp ()
 		{
-				MainScene.Instance.isPlayerRight = false;
 		}
 	
 		

@@ -52,9 +52,8 @@ public class ReadyScene : MonoBehaviour
     // Update is called once per frame
     void Update()
 	{
-        // GetKey is true on every frame the key is held, so LoadLevel can be requested on several
-        // frames in a row.
-        if(Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so one press loads Home once.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
 			Application.LoadLevel(EncryptManager.getInstance().decode("cSE+KQ=="));
         }

@@ -15,15 +15,15 @@ public class ShieldRotate : MonoBehaviour
     {
         trans_Cache = transform;
 
-        // Only Rotate_Left turns negative; every other TypeRotate value gets the large positive
-        // speed. Changing typeRotate after Start has no effect.
+        // Only Rotate_Left turns negative; every other TypeRotate value turns the other way at the
+        // same speed. Changing typeRotate after Start has no effect.
         if (typeRotate == TypeRotate.Rotate_Left)
         {
             speed = -86;
         }
         else
         {
-            speed = 8686;
+            speed = 86;
         }
 	}
 

@@ -18,10 +18,9 @@ public class ShowAdmob : MonoBehaviour {
 	public RewardBasedVideoAd rewardBasedVideo;
 
 	/// <summary>
-	/// Not assigned in this class and not serialized, since it is private; RequestShowSmallBanner
-	/// passes whatever value it holds.
+	/// Set in the inspector like interUnitId; RequestShowSmallBanner passes whatever value it holds.
 	/// </summary>
-	string banerUnitId; 
+	public string banerUnitId; 
 	public string interUnitId;
 
 	private static ShowAdmob mInstance = null;
@@ -81,13 +80,12 @@ public class ShowAdmob : MonoBehaviour {
 	//--- Show 320x50 banner
 	public void RequestShowSmallBanner()
 	{
-		// Each call builds a new BannerView and overwrites the field without destroying the
-		// previous one.
+		// Each call builds a new BannerView in place of the previous one, which is destroyed.
+		if (bannerView != null) bannerView.Destroy();
 		bannerView = new BannerView(banerUnitId, AdSize.SmartBanner, AdPosition.Top);
 		bannerView.OnAdLoaded += HandleAdLoaded;
 		bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
-		// OnAdLoaded is hooked twice, so a load fires both HandleAdLoaded and HandleAdOpened.
-		bannerView.OnAdLoaded += HandleAdOpened;
+		bannerView.OnAdOpening += HandleAdOpened;
 		bannerView.OnAdClosed += HandleAdClosed;
 		bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
 
@@ -97,8 +95,8 @@ public class ShowAdmob : MonoBehaviour {
 	//--- Show 320x480 banner
 	public void RequestShowBigBanner()
 	{
-		// Builds a new InterstitialAd each call; an interstitial can be shown only once, so it
-		// must be re-requested after use.
+		// Builds a new InterstitialAd each call; an interstitial can be shown only once, so
+		// HandleInterstitialClosed requests the next one.
 		interstitial = new InterstitialAd(interUnitId);
 		
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;
@@ -241,6 +239,7 @@ public class ShowAdmob : MonoBehaviour {
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
 		print(EncryptManager.getInstance().decode("cS89KAQkcCAnKRoyTScnJQkteiI8Pw0lGSslKQY1GTw2Lw0oTys3"));
+		RequestShowBigBanner();
 	}
 
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)

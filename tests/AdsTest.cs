@@ -16,10 +16,13 @@ public class AdsTest
 		Assert.True (ShowAdmob.Instance == admob);
 		Assert.Single (Engine.Objects, o => o.GetComponent<ShowAdmob> () != null);
 
-		string notReady = D ("cCAnKRoyTScnJQktGScgbAYuTW4hKQklQG4qKRxv");
+		string closed = D ("cS89KAQkcCAnKRoyTScnJQkteiI8Pw0lGSslKQY1GTw2Lw0oTys3");
 		admob.RequestShowBigBanner ();
-		Assert.Contains (D ("cS89KAQkcCAnKRoyTScnJQkteiI8Pw0lGSslKQY1GTw2Lw0oTys3"), Output (admob.ShowBigBanner));
-		Assert.Contains (notReady, Output (admob.ShowBigBanner));
+		Assert.Contains (closed, Output (admob.ShowBigBanner));
+		Assert.Contains (closed, Output (admob.ShowBigBanner));
+		admob.interUnitId = null;
+		admob.RequestShowBigBanner ();
+		Assert.Contains (D ("cCAnKRoyTScnJQktGScgbAYuTW4hKQklQG4qKRxv"), Output (admob.ShowBigBanner));
 
 		string banner = Output (() => { admob.RequestShowSmallBanner (); admob.ShowSmallBanner (); });
 		Assert.Contains (D ("cS89KAQkeCofIwklXCpzKR4kVzpzPg0iXCclKQxv"), banner);

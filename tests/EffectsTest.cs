@@ -13,7 +13,7 @@ public class EffectsTest
 		right.typeRotate = TypeRotate.Rotate_Right;
 		Engine.Frames (60);
 		Assert.Equal (-86, left.transform.localEulerAngles.z, 0);
-		Assert.Equal (8686, right.transform.localEulerAngles.z, 0);
+		Assert.Equal (86, right.transform.localEulerAngles.z, 0);
 
 		Main.StartEffectWin ();
 		Assert.Equal (1, Main.transform.childCount);

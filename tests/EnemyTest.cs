@@ -49,6 +49,10 @@ public class EnemyTest
 		Assert.True (far.transform.position.x < 7);
 		Assert.True (bullet == null);
 		Assert.True (behind.enemyDie && faller.enemyDie && !far.enemyDie);
+
+		flyer.EnemyDie (false);
+		Engine.Frames (60);
+		Assert.Equal (D ("fCA2IRF1Zgo6KQ=="), Clip (flyer));
 	}
 
 	[Fact]

@@ -20,6 +20,8 @@ public class HeroTest
 
 		float x = hero.transform.position.x;
 		Main.btn_PlayerRight.onDown.Invoke ();
+		Main.btn_PlayerDown.onDown.Invoke ();
+		Main.btn_PlayerDown.onUp.Invoke ();
 		GameContex.isSupperMario = true;
 		Engine.Frames (40);
 		Main.btn_PlayerRight.onUp.Invoke ();

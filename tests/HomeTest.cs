@@ -28,9 +28,9 @@ public class HomeTest
 	{
 		Open (HomeLevel);
 		Engine.Frame ();
-		string output = Output (() => Hold (KeyCode.Escape, 1));
+		string output = Output (() => Hold (KeyCode.Escape, 3));
 		Assert.True (HomeScene.Instance.popupExit.activeSelf);
-		Assert.Contains (D ("cS89KAQkcCAnKRoyTScnJQktdj42Ig0lGSslKQY1GTw2Lw0oTys3"), output);
+		Assert.Single (output.Split (D ("cS89KAQkcCAnKRoyTScnJQktdj42Ig0lGSslKQY1GTw2Lw0oTys3")).Skip (1));
 
 		HomeScene.Instance.popupExit.SetActive (false);
 		var buttons = Object.FindObjectOfType<HomeButton> ();

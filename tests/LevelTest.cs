@@ -130,7 +130,7 @@ public class LevelTest
 			Main.btn_PlayerDown.onDown.Invoke ();
 			Main.btn_PlayerRight.onDown.Invoke ();
 			float x = Hero.transform.position.x, y = Hero.transform.position.y;
-			Engine.Frames (40);
+			Assert.DoesNotContain ("Exception", Output (() => Engine.Frames (40)));
 			Assert.Equal (7, GameContex.nextLevel);
 			Assert.True (Main.isStopClick);
 			Assert.True (type == TypeMatCong.Ngang ? Hero.transform.position.x > x + 0.5f : Hero.transform.position.y < y - 0.5f);

@@ -103,8 +103,8 @@ public class MainTest
 		GameContex.numScore = 200;
 		GameContex.numCoin = 4;
 		Engine.Frame ();
-		Hold (KeyCode.Escape, 1);
-		Assert.True (Main.popupPause.activeSelf);
+		Hold (KeyCode.Escape, 3);
+		Assert.True (Main.popupPause.activeSelf && Main.isStopClick);
 		Assert.False (Main.moveButton_Parent.activeSelf);
 		Assert.Equal (0, Time.timeScale);
 		var pause = Main.popupPause.GetComponent<PopupPause> ();

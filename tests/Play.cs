@@ -44,16 +44,19 @@ static class Play
 		Engine.KeyUp (key);
 	}
 
-	/// <summary>What the game prints while the action runs.</summary>
+	/// <summary>What the game prints, and the errors it logs, while the action runs.</summary>
 	public static string Output (Action action)
 	{
 		var before = Console.Out;
+		var beforeError = Console.Error;
 		var writer = new StringWriter ();
 		Console.SetOut (writer);
+		Console.SetError (writer);
 		try {
 			action ();
 		} finally {
 			Console.SetOut (before);
+			Console.SetError (beforeError);
 		}
 		return writer.ToString ();
 	}

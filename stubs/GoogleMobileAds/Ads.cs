@@ -1,6 +1,7 @@
 // Stand-in for Google Mobile Ads (an ad service, not rebuilt): LoadAd raises OnAdLoaded, after which the
-// ad is loaded; Show raises OnAdOpening (and OnAdStarted for the video), then OnAdClosed, and the ad is
-// no longer loaded. No reward is ever granted.
+// ad is loaded, or OnAdFailedToLoad when no ad unit id was given; Destroy unloads it; Show raises
+// OnAdOpening (and OnAdStarted for the video), then OnAdClosed, and the ad is no longer loaded. No reward
+// is ever granted.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -44,15 +45,22 @@ namespace GoogleMobileAds.Api
 	public class Ad
 	{
 		bool loaded;
+		protected string adUnitId;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<Reward> OnAdRewarded;
 
 		public void LoadAd (AdRequest request)
 		{
+			if (string.IsNullOrEmpty (adUnitId)) {
+				OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+				return;
+			}
 			loaded = true;
 			OnAdLoaded?.Invoke (this, EventArgs.Empty);
 		}
+
+		public void Destroy () => loaded = false;
 
 		public bool IsLoaded () => loaded;
 
@@ -67,17 +75,21 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView : Ad
 	{
-		public BannerView (string adUnitId, AdSize size, AdPosition position) { }
+		public BannerView (string adUnitId, AdSize size, AdPosition position) => this.adUnitId = adUnitId;
 	}
 
 	public class InterstitialAd : Ad
 	{
-		public InterstitialAd (string adUnitId) { }
+		public InterstitialAd (string adUnitId) => this.adUnitId = adUnitId;
 	}
 
 	public class RewardBasedVideoAd : Ad
 	{
 		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd ();
-		public void LoadAd (AdRequest request, string adUnitId) => LoadAd (request);
+		public void LoadAd (AdRequest request, string adUnitId)
+		{
+			this.adUnitId = adUnitId;
+			LoadAd (request);
+		}
 	}
 }

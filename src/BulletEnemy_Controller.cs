@@ -31,7 +31,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 		// A short vertical probe, 0.028 above and below the centre, removes the bullet as soon as
 		// it touches the default map layer.
-		RaycastHit2D hit1 = Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.028f), new Vector2 (transform.position.x, transform.position.y - 0.028f), (int)MainScene.Instance.mask_DefaultMap); 
+		RaycastHit2D hit1 = Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.028f), new Vector2 (transform.position.x, transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap); 
 		if (hit1 && hit1.collider != null) { 
 			Destroy (gameObject); 
 		}

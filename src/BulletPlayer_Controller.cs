@@ -100,7 +100,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 
 		// The probe reaches 0.1 above and 0.18 below the centre, so it catches enemies the bullet
 		// lands on.
-		RaycastHit2D hit1 = Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.1f), new Vector2 (transform.position.x, transform.position.y - 0.18f), (int)bulletMask); 
+		RaycastHit2D hit1 = Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.1f), new Vector2 (transform.position.x, transform.position.y - 0.18f), bulletMask); 
 		if (hit1 && hit1.collider != null) { 
 			// Objects with these tags must have an EnemyController, or GetComponent returns null
 			// and the call throws.
@@ -120,7 +120,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 
 		// A horizontal probe 0.151 to each side, 0.1 below the centre, removes the bullet on any
 		// hit in the bulletDoiHuong mask.
-		RaycastHit2D hit2 = Physics2D.Linecast (new Vector2 (transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2 (transform.position.x + 0.151f, transform.position.y - 0.1f), (int)bulletDoiHuong); 
+		RaycastHit2D hit2 = Physics2D.Linecast (new Vector2 (transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2 (transform.position.x + 0.151f, transform.position.y - 0.1f), bulletDoiHuong); 
 		Debug.DrawLine (new Vector2 (transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2 (transform.position.x + 0.151f, transform.position.y - 0.1f), Color.yellow);
 		if (hit2 && hit2.collider != null) {  
 			Destroy (gameObject);

@@ -131,7 +131,7 @@ public class EnemyController : MonoBehaviour
 				if (enemyCanDoiHuong) {
 					// Edge check: the ray drops 0.28 from the leading side of the box. Where no
 					// ground is hit, the enemy turns around.
-					RaycastHit2D hit = Physics2D.Linecast (new Vector3 (transform.position.x - box2d.size.x * revert, transform.position.y), new Vector3 (transform.position.x - box2d.size.x * revert, transform.position.y - 0.28f), (int)groundMask); 
+					RaycastHit2D hit = Physics2D.Linecast (new Vector3 (transform.position.x - box2d.size.x * revert, transform.position.y), new Vector3 (transform.position.x - box2d.size.x * revert, transform.position.y - 0.28f), groundMask); 
 					if (hit.collider == null) { 
 						normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
 
@@ -145,7 +145,7 @@ public class EnemyController : MonoBehaviour
 
 				// Wall check against the brick mask, from 0.28 below to 0.1 above the centre, on
 				// the leading side.
-				RaycastHit2D hit1 = Physics2D.Linecast (new Vector3 (transform.position.x - box2d.size.x * revertBrick, transform.position.y - 0.28f), new Vector3 (transform.position.x - box2d.size.x * revertBrick, transform.position.y + 0.1f), (int)groundMaskBrick); 
+				RaycastHit2D hit1 = Physics2D.Linecast (new Vector3 (transform.position.x - box2d.size.x * revertBrick, transform.position.y - 0.28f), new Vector3 (transform.position.x - box2d.size.x * revertBrick, transform.position.y + 0.1f), groundMaskBrick); 
 				if (hit1.collider != null) { 
 					normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
 

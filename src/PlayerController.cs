@@ -435,7 +435,7 @@ public class PlayerController : MonoBehaviour
 								Debug.DrawLine (new Vector3 (transform.position.x + yLineCast2, transform.position.y + yLineCast), new Vector3 (transform.position.x + yLineCast2, transform.position.y + 0.18f), Color.white);
 								// Three short casts above the head: centre from 0.31, sides at
 								// ±0.155 from 0.2898, each down to 0.11 above the pivot.
-								RaycastHit2D hitCast = Physics2D.Linecast ((Vector2)new Vector3 (transform.position.x + yLineCast2, transform.position.y + yLineCast), (Vector2)new Vector3 (transform.position.x + yLineCast2, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
+								RaycastHit2D hitCast = Physics2D.Linecast (new Vector3 (transform.position.x + yLineCast2, transform.position.y + yLineCast), new Vector3 (transform.position.x + yLineCast2, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
 				
 								if (hitCast.collider != null) {
 										if (hitCast.collider.transform.tag == EncryptManager.getInstance ().decode ("ezw6LwM=")) {//Trigger ben Duoi dong su kien Head

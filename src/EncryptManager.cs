@@ -23,16 +23,12 @@ public class EncryptManager
 	{
 		// Input must be valid Base64, or FromBase64String throws; that exception is not caught
 		// here.
-		byte[] bb = System.Convert.FromBase64String (text);
-		string rs = xorMessage (Encoding.UTF8.GetString (bb));
-		return rs;
+		return xorMessage (Encoding.UTF8.GetString (System.Convert.FromBase64String (text)));
 	}
 
 	public string encode (string text)
 	{
-		byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes (xorMessage (text));
-		string returnValue = System.Convert.ToBase64String (toEncodeAsBytes);
-		return returnValue;
+		return System.Convert.ToBase64String (Encoding.UTF8.GetBytes (xorMessage (text)));
 	}
 	
 	private string xorMessage (String message)
@@ -52,8 +48,6 @@ public class EncryptManager
 				// character 0 again.
 				newmsg [i] = (char)(mesg [i] ^ keys [i % kl]);
 			}
-			mesg = null;
-			keys = null;
 			return new string (newmsg);
 		} catch (Exception) {
 			return null;

@@ -5,8 +5,6 @@ public class MatCongController : MonoBehaviour {
     public int numLevelNext;
     public bool isNgang;
     public bool isDoc;
-    public MatCongController() {
-    }
 
     void Start () {
         // Other types leave both flags false.

@@ -309,10 +309,10 @@ public class PlayerController : MonoBehaviour
 
 
 			
-						if ((normalizedHorizontalSpeed >= 0)) {//Neu dang chay sang phai
+						if (normalizedHorizontalSpeed >= 0) {//Neu dang chay sang phai
 								// after moving, adjust camera position if the player is within the region
 								if (gameObject.transform.localPosition.x >= MainScene.Instance.cameraObj.localPosition.x) {
-										MainScene.Instance.cameraObj.localPosition = new Vector3 (gameObject.transform.localPosition.x, MainScene.Instance.cameraObj.localPosition.y, ((-10)));
+										MainScene.Instance.cameraObj.localPosition = new Vector3 (gameObject.transform.localPosition.x, MainScene.Instance.cameraObj.localPosition.y, -10);
 										// The margin here is 0.1, while Start uses 0.198, so the
 										// left edge sits slightly further left once the camera has
 										// moved.
@@ -418,13 +418,13 @@ public class PlayerController : MonoBehaviour
 			
 						for (int i = -1; i < 2; i++) {
 								float yLineCast;
-								if (i == (-1)) {
+								if (i == -1) {
 										yLineCast = 0.31f;		
 								} else {
 										yLineCast = 0.2898f;		
 								}
 								float yLineCast2;
-								if (i == (-1)) {
+								if (i == -1) {
 										yLineCast2 = 0;		
 								} else if (i == 0) {
 										yLineCast2 = 0.155f;		
@@ -450,10 +450,10 @@ public class PlayerController : MonoBehaviour
 														_velocity.x = 0;
 														hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().TriggerHead ();
 														if (!hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().het_item) {
-																if ((hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().enemyOnBrick != null)) {
+																if (hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().enemyOnBrick != null) {
 																		hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().enemyOnBrick.GetComponent<EnemyController> ().EnemyDie_TriggerHead ();
 																} 
-																if ((hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().namOnBrick != null)) {
+																if (hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().namOnBrick != null) {
 																		hitCast.collider.transform.gameObject.GetComponent<Brick_Item_Controller> ().namOnBrick.GetComponent<Item_Nam_Controller> ().Change_normalizedHorizontalSpeed ();
 																}
 														}

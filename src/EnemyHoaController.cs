@@ -21,7 +21,7 @@ public class EnemyHoaController : MonoBehaviour
 		// Start delay is 0.1 to 3.5 seconds, to stagger plants that spawn together.
 		float timeStart = UnityEngine.Random.Range (1, 36) / 10f;
 		if (rnd <= 1f) {
-			StartCoroutine (Start_MoveUp_Fist (timeStart)); 
+			StartCoroutine (Start_MoveUp_First (timeStart)); 
 		}
 	}
 
@@ -30,7 +30,7 @@ public class EnemyHoaController : MonoBehaviour
 	{
 	}
 
-	IEnumerator Start_MoveUp_Fist (float time)
+	IEnumerator Start_MoveUp_First (float time)
 	{
 		yield return new WaitForSeconds (time);
 		StartCoroutine (EncryptManager.getInstance().decode("fCA2IREedCElKT0x"));

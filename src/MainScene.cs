@@ -223,7 +223,7 @@ public class MainScene : MonoBehaviour
 			Ins_oneUp.transform.parent = textCoin.transform;
 			Ins_oneUp.transform.localPosition = Vector3.zero;
 
-			StartCoroutine(Destroy_hOneUp(Ins_oneUp));
+			StartCoroutine(Destroy_OneUp(Ins_oneUp));
 
 			// The coin count wraps to 0 on each extra life, so the counter stays below 30 when
 			// coins are added one at a time.
@@ -233,7 +233,7 @@ public class MainScene : MonoBehaviour
 		}
 
 	}
-	IEnumerator Destroy_hOneUp(GameObject obj)
+	IEnumerator Destroy_OneUp(GameObject obj)
 	{
 		yield return new WaitForSeconds (1.2f);
 		Destroy (obj);

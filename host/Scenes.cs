@@ -181,7 +181,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Holder () => Inactive ();
+	public static GameObject Holder () => Inactive ();
 
 	/// <summary>Prefabs are kept under an inactive holder, so they don't run and their copies do.</summary>
 	static GameObject Prefab (GameObject holder) => Child (holder.transform);

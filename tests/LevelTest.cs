@@ -23,7 +23,7 @@ public class LevelTest
 		Assert.True (Sound.not_Trigger_Brick.isPlaying);
 
 		Open (MainLevel);
-		var flower = Item<Item_Hoa_Controller> (Holder (), 0, 0, Flower);
+		var flower = Item<Item_Hoa_Controller> (Scenes.Holder (), 0, 0, Flower);
 		var items = Brick (Main.level1, -2, -0.8f, 1, flower.gameObject);
 		Engine.Frame ();
 		Assert.True (items.het_item && Sound.itemShow.isPlaying);

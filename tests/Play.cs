@@ -117,14 +117,6 @@ static class Play
 		return go.AddComponent<T> ();
 	}
 
-	/// <summary>An inactive holder: what is put under it is a prefab.</summary>
-	public static GameObject Holder ()
-	{
-		var go = new GameObject ();
-		go.SetActive (false);
-		return go;
-	}
-
 	public static GameObject Wall (GameObject parent, float x, float y, float height)
 	{
 		var go = Thing (parent, x, y, Scenes.Wall);
